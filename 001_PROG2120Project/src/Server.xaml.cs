@@ -1,0 +1,154 @@
+using System;
+using System.Net;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.IO;
+using System.Net.Sockets;
+using System.ComponentModel;
+using System.Collections.Generic;
+using System.Text;
+namespace PROG2120_Project
+{
+    public partial class Server : UserControl
+    {
+        // Create a custom Event that is triggered when client info is received
+        public static readonly RoutedEvent ServerControlEvent = EventManager.RegisterRoutedEvent("PROG2120_Project", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(UserControl));
+
+        // Create a class that extends RoutedEventArgs - for custom info being sent from the server
+        public class RemoteControlEventArgs : RoutedEventArgs
+        {
+            public Dictionary<string, string> parameters;
+
+            public RemoteControlEventArgs(Dictionary<string, string> parameters) :
+                base()
+            {
+                this.RoutedEvent = Server.ServerControlEvent;
+                this.parameters = parameters;
+            }
+        }
+
+        // Define a custom event handler (e.g. "PROG2120_Project") that lets the host
+        // receive the client parameters sent to the server
+        public event RoutedEventHandler PROG2120_Project
+        {
+            add { AddHandler(ServerControlEvent, value); }
+            remove { RemoveHandler(ServerControlEvent, value); }
+        }
+
+        // A Backgroundworker Used to Send/Receive Client Browser Information
+        private readonly BackgroundWorker parallelThread;
+
+        static Dictionary<string, string> parameters = new Dictionary<string, string>();
+        public string _Information = "";
+        bool processCancel = false;
+        private int port = 7777;
+        private HttpListener listenForConnection = null;
+
+        public Server()
+        {
+            this.InitializeComponent();
+            parallelThread = this.FindResource("backgroundWorker") as BackgroundWorker;
+        }
+
+        public void StartServerConnection()
+        {
+            parallelThread.RunWorkerAsync();
+            RemoteServer.Inlines.Clear();
+            string location = "";
+            if (port != 7777)
+                location = ":" + port;
+            IPAddress[] localIP = Dns.GetHostAddresses(Dns.GetHostName());
+            string _localIP = null;
+            foreach (IPAddress addr in localIP)
+            {
+                // test for IPv4
+                if (addr.AddressFamily == AddressFamily.InterNetwork)
+                    _localIP = addr.ToString();
+            }
+            RemoteServer.Inlines.Add("http://" + _localIP + location + " OR http://" + Dns.GetHostName() + location);
+            _Information = "http://" + _localIP + location + "   OR http://" + Dns.GetHostName() + location; // populate public Property for silent browser button click
+            if (port == 7777)
+            {
+                _Information = "http://" + _localIP + ":" + port + "   OR http://" + Dns.GetHostName() + ":" + port;
+            }
+            RemoteServer.Background = new SolidColorBrush(Colors.DarkGray);
+        }
+        public void DisconnectServer()
+        {
+            parallelThread.CancelAsync();
+            processCancel = true;
+            listenForConnection.Close();
+        }
+
+        // https://msdn.microsoft.com/en-us/library/aa970862(v=vs.85).aspx
+        private void ParallelThread_Parallel(object sender, DoWorkEventArgs e)
+        {
+            // prepare a HttpListener object to listen for socket connections
+            listenForConnection = new HttpListener();
+            listenForConnection.Prefixes.Add("http://*:" + port + "/");
+            try
+            {
+                listenForConnection.Start();
+                using (TextReader textReader = new StreamReader("client.htm"))
+                {
+                    string content = textReader.ReadToEnd();
+                    while (!this.parallelThread.CancellationPending)
+                    {
+                        var context = listenForConnection.GetContext();
+                        if (context.Request.HttpMethod == "POST")
+                        {
+                            string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+                            ParseClientPostParameters(body);
+                            this.parallelThread.ReportProgress(1);
+                        }
+                        var buffer = Encoding.UTF8.GetBytes(content);
+                        context.Response.ContentLength64 = buffer.Length;
+                        context.Response.OutputStream.Write(buffer, 0, buffer.Length);
+                        context.Response.Close();
+                    }
+                    listenForConnection.Stop();
+                }
+            }
+            catch (Exception ex)
+            {
+                if (!processCancel)
+                    MessageBox.Show("Remote Listener Failed. " + ex.Message);
+            }
+        }
+
+        // parse the HTTP POST
+        static void ParseClientPostParameters(string clientBody)
+        {
+            string[] parameters1 = clientBody.Split('&');
+            parameters.Clear();
+            foreach (string parameter in parameters1)
+            {
+                int index1 = parameter.IndexOf('=');
+                if (index1 > -1)
+                {
+                    string name = parameter.Substring(0, index1);
+                    string value = parameter.Substring(index1 + 1);
+                    value = Uri.UnescapeDataString(value);
+                    parameters.Add(name, value);
+                }
+            }
+        }
+
+        // https://msdn.microsoft.com/en-us/library/system.componentmodel.backgroundworker.runworkercompleted(v=vs.110).aspx
+        private void ParallelThread_ParallelComplete(object sender, RunWorkerCompletedEventArgs e)
+        {
+            processCancel = false;
+            RemoteServer.Inlines.Clear();
+            RemoteServer.Inlines.Add("Remote Server Stopped");
+            RemoteServer.Background = new SolidColorBrush(Colors.Red);
+        }
+
+        private void ParallelThread_ParallelChanged(object sender, ProgressChangedEventArgs e)
+        {
+            RoutedEventArgs newEventArgs = new RemoteControlEventArgs(parameters); // bubble the client feedback for host
+            RaiseEvent(newEventArgs);
+            System.Media.SystemSounds.Asterisk.Play();
+        }
+    }
+}
