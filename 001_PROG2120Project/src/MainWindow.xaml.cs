@@ -828,6 +828,12 @@ namespace PROG2120_Project
             txtValueD.Text = "$0.00";
             txtValueE.Text = "$0.00";
 
+            companyA = 0;
+            companyB = 0;
+            companyC = 0;
+            companyD = 0;
+            companyE = 0;
+
             valueA = 0;
             valueB = 0;
             valueC = 0;
