@@ -57,9 +57,9 @@ namespace DevExpress.Xpf.Charts
         {
             if (e.NewItems != null)
             {
-                foreach (BarSideBySideSeries2D series in e.NewItems)
+                foreach (BarSideBySideSeries2D added in e.NewItems)
                 {
-                    series.Points.CollectionChanged += (s, a) => OnChanged();
+                    added.Points.CollectionChanged += (s, a) => OnChanged();
                 }
             }
             OnChanged();
@@ -120,6 +120,7 @@ namespace DevExpress.Xpf.Charts
             const double labelHeight = 36, valueHeight = 14;
             double slot = RenderSize.Width / arguments.Count;
             double plotHeight = Math.Max(0, RenderSize.Height - labelHeight - valueHeight);
+            double bottom = valueHeight + plotHeight;
             double pixelsPerDip = VisualTreeHelper.GetDpi(this).PixelsPerDip;
             Typeface typeface = new Typeface("Segoe UI");
 
@@ -128,7 +129,6 @@ namespace DevExpress.Xpf.Charts
                 double value = values[arguments[i]];
                 double height = plotHeight * Math.Max(0, value) / max;
                 double left = i * slot;
-                double bottom = valueHeight + plotHeight;
                 dc.DrawRectangle(Brushes.SteelBlue, null, new Rect(left + slot * 0.15, bottom - height, slot * 0.7, height));
 
                 FormattedText label = new FormattedText(arguments[i], CultureInfo.CurrentCulture, FlowDirection.LeftToRight, typeface, 9, Brushes.Black, pixelsPerDip);
