@@ -531,15 +531,21 @@ namespace PROG2120_Project
                     string _ID = "";
                     double amt = 0;
                     double money = 0;
+                    long total = 0;
 
                     // Expects investor|amount|company|charged amount, as written by
-                    // WriteTransactionInfo. Fields are not trimmed, and a '|' inside a field would
-                    // shift the columns.
+                    // WriteTransactionInfo. Fields are not trimmed. Only the investor name can hold
+                    // a '|', so any extra fields are joined back into it.
                     string[] recordLine = line.Split(delimiter);
 
                     foreach(string record in recordLine)
                     {
                         individualRecords.Add(record);
+                    }
+                    while (individualRecords.Count > 4)
+                    {
+                        individualRecords[0] += delimiter + individualRecords[1];
+                        individualRecords.RemoveAt(1);
                     }
 
                     //checks to ensure individual records are not empty
@@ -556,6 +562,7 @@ namespace PROG2120_Project
                         {
                             _ID = "A";
                             valueA1 = valueA1 + (long)amt;
+                            total = valueA1;
                             companyA += 1;
                             txtInvestA.Text = "$" + Convert.ToString(valueA1);
                             txtA.Text = Convert.ToString(companyA);
@@ -564,6 +571,7 @@ namespace PROG2120_Project
                         {
                             _ID = "B";
                             valueB1 = valueB1 + (long)amt;
+                            total = valueB1;
                             companyB += 1;
                             txtInvestB.Text = "$" + Convert.ToString(valueB1);
                             txtB.Text = Convert.ToString(companyB);
@@ -572,6 +580,7 @@ namespace PROG2120_Project
                         {
                             _ID = "C";
                             valueC1 = valueC1 + (long)amt;
+                            total = valueC1;
                             companyC += 1;
                             txtInvestC.Text = "$" + Convert.ToString(valueC1);
                             txtC.Text = Convert.ToString(companyC);
@@ -580,6 +589,7 @@ namespace PROG2120_Project
                         {
                             _ID = "D";
                             valueD1 = valueD1 + (long)amt;
+                            total = valueD1;
                             companyD += 1;
                             txtInvestD.Text = "$" + Convert.ToString(valueD1);
                             txtD.Text = Convert.ToString(companyD);
@@ -588,6 +598,7 @@ namespace PROG2120_Project
                         {
                             _ID = "E";
                             valueE1 = valueE1 + (long)amt;
+                            total = valueE1;
                             companyE += 1;
                             txtInvestE.Text = "$" + Convert.ToString(valueE1);
                             txtE.Text = Convert.ToString(companyE);
@@ -597,8 +608,8 @@ namespace PROG2120_Project
                         // amount. BankAccount then overwrites it with the same value.
                         _TransactionAmount = Convert.ToString(money);
 
-                        //sends individual info record to profit
-                        profit(_ID, (long)amt);
+                        //sends the company's running total to profit, as the click handlers do
+                        profit(_ID, total);
                         
                         //sends individual record to transaction and prints information
                         Transaction(individualRecords[0], individualRecords[1], individualRecords[2]);
@@ -834,6 +845,12 @@ namespace PROG2120_Project
             companyD = 0;
             companyE = 0;
 
+            btnA.IsEnabled = true;
+            btnB.IsEnabled = true;
+            btnC.IsEnabled = true;
+            btnD.IsEnabled = true;
+            btnE.IsEnabled = true;
+
             valueA = 0;
             valueB = 0;
             valueC = 0;
@@ -938,9 +955,13 @@ namespace PROG2120_Project
                 // For a new investor the Hashtable lookup yields null, so this branch opens the
                 // account at 10000 less the amount, e.g. 10000 - 2500 = 7500.
                 _Value -= theAmount;
-                // A first amount above 10000 is stored as a negative balance with no alert. The
-                // next charge then meets _currentValue < 1 and turns it into over-draft.
                 banking.Add(_Inverstment, _Value);
+                // A first amount that leaves less than 1 is an over-draft too.
+                if (_Value < 1)
+                {
+                    banking[_Inverstment] = "[OVER-DRAFT]";
+                    listOverDraft.Items.Add(_Inverstment + " has a $" + _Value + " over draft please contact their banking institute.");
+                }
             }
 
             // The list is rebuilt from the Hashtable, whose order is unspecified, so the last row

@@ -56,7 +56,7 @@ namespace PROG2120_Project
             parallelThread.RunWorkerAsync();
             RemoteServer.Inlines.Clear();
             string location = "";
-            if (port != 7777)
+            if (port != 80)
                 location = ":" + port;
             IPAddress[] localIP = Dns.GetHostAddresses(Dns.GetHostName());
             string _localIP = null;
@@ -100,7 +100,7 @@ namespace PROG2120_Project
                         {
                             string body = new StreamReader(context.Request.InputStream).ReadToEnd();
                             ParseClientPostParameters(body);
-                            this.parallelThread.ReportProgress(1);
+                            this.parallelThread.ReportProgress(1, parameters);
                         }
                         var buffer = Encoding.UTF8.GetBytes(content);
                         context.Response.ContentLength64 = buffer.Length;
@@ -121,7 +121,7 @@ namespace PROG2120_Project
         static void ParseClientPostParameters(string clientBody)
         {
             string[] parameters1 = clientBody.Split('&');
-            parameters.Clear();
+            parameters = new Dictionary<string, string>();
             foreach (string parameter in parameters1)
             {
                 int index1 = parameter.IndexOf('=');
@@ -129,8 +129,8 @@ namespace PROG2120_Project
                 {
                     string name = parameter.Substring(0, index1);
                     string value = parameter.Substring(index1 + 1);
-                    value = Uri.UnescapeDataString(value);
-                    parameters.Add(name, value);
+                    value = Uri.UnescapeDataString(value.Replace('+', ' '));
+                    parameters[name] = value;
                 }
             }
         }
@@ -146,7 +146,7 @@ namespace PROG2120_Project
 
         private void ParallelThread_ParallelChanged(object sender, ProgressChangedEventArgs e)
         {
-            RoutedEventArgs newEventArgs = new RemoteControlEventArgs(parameters); // bubble the client feedback for host
+            RoutedEventArgs newEventArgs = new RemoteControlEventArgs((Dictionary<string, string>)e.UserState); // bubble the client feedback for host
             RaiseEvent(newEventArgs);
             System.Media.SystemSounds.Asterisk.Play();
         }
