@@ -37,23 +37,23 @@ namespace PROG2120_Project
         }
 
         // A Backgroundworker Used to Send/Receive Client Browser Information
-        private readonly BackgroundWorker parallelThread;
+        private readonly BackgroundWorker backgroundWorker;
 
         static Dictionary<string, string> parameters = new Dictionary<string, string>();
         public string _Information = "";
         bool processCancel = false;
         private int port = 7777;
-        private HttpListener listenForConnection = null;
+        private HttpListener listener = null;
 
         public Server()
         {
             this.InitializeComponent();
-            parallelThread = this.FindResource("backgroundWorker") as BackgroundWorker;
+            backgroundWorker = this.FindResource("backgroundWorker") as BackgroundWorker;
         }
 
         public void StartServerConnection()
         {
-            parallelThread.RunWorkerAsync();
+            backgroundWorker.RunWorkerAsync();
             RemoteServer.Inlines.Clear();
             string location = "";
             if (port != 80)
@@ -76,38 +76,38 @@ namespace PROG2120_Project
         }
         public void DisconnectServer()
         {
-            parallelThread.CancelAsync();
+            backgroundWorker.CancelAsync();
             processCancel = true;
-            listenForConnection.Close();
+            listener.Close();
         }
 
         // https://msdn.microsoft.com/en-us/library/aa970862(v=vs.85).aspx
-        private void ParallelThread_Parallel(object sender, DoWorkEventArgs e)
+        private void BackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             // prepare a HttpListener object to listen for socket connections
-            listenForConnection = new HttpListener();
-            listenForConnection.Prefixes.Add("http://*:" + port + "/");
+            listener = new HttpListener();
+            listener.Prefixes.Add("http://*:" + port + "/");
             try
             {
-                listenForConnection.Start();
+                listener.Start();
                 using (TextReader textReader = new StreamReader("client.htm"))
                 {
                     string content = textReader.ReadToEnd();
-                    while (!this.parallelThread.CancellationPending)
+                    while (!this.backgroundWorker.CancellationPending)
                     {
-                        var context = listenForConnection.GetContext();
+                        var context = listener.GetContext();
                         if (context.Request.HttpMethod == "POST")
                         {
                             string body = new StreamReader(context.Request.InputStream).ReadToEnd();
                             ParseClientPostParameters(body);
-                            this.parallelThread.ReportProgress(1, parameters);
+                            this.backgroundWorker.ReportProgress(1, parameters);
                         }
                         var buffer = Encoding.UTF8.GetBytes(content);
                         context.Response.ContentLength64 = buffer.Length;
                         context.Response.OutputStream.Write(buffer, 0, buffer.Length);
                         context.Response.Close();
                     }
-                    listenForConnection.Stop();
+                    listener.Stop();
                 }
             }
             catch (Exception ex)
@@ -120,15 +120,15 @@ namespace PROG2120_Project
         // parse the HTTP POST
         static void ParseClientPostParameters(string clientBody)
         {
-            string[] parameters1 = clientBody.Split('&');
+            string[] pairs = clientBody.Split('&');
             parameters = new Dictionary<string, string>();
-            foreach (string parameter in parameters1)
+            foreach (string parameter in pairs)
             {
-                int index1 = parameter.IndexOf('=');
-                if (index1 > -1)
+                int index = parameter.IndexOf('=');
+                if (index > -1)
                 {
-                    string name = parameter.Substring(0, index1);
-                    string value = parameter.Substring(index1 + 1);
+                    string name = parameter.Substring(0, index);
+                    string value = parameter.Substring(index + 1);
                     value = Uri.UnescapeDataString(value.Replace('+', ' '));
                     parameters[name] = value;
                 }
@@ -136,7 +136,7 @@ namespace PROG2120_Project
         }
 
         // https://msdn.microsoft.com/en-us/library/system.componentmodel.backgroundworker.runworkercompleted(v=vs.110).aspx
-        private void ParallelThread_ParallelComplete(object sender, RunWorkerCompletedEventArgs e)
+        private void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             processCancel = false;
             RemoteServer.Inlines.Clear();
@@ -144,7 +144,7 @@ namespace PROG2120_Project
             RemoteServer.Background = new SolidColorBrush(Colors.Red);
         }
 
-        private void ParallelThread_ParallelChanged(object sender, ProgressChangedEventArgs e)
+        private void BackgroundWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
             RoutedEventArgs newEventArgs = new RemoteControlEventArgs((Dictionary<string, string>)e.UserState); // bubble the client feedback for host
             RaiseEvent(newEventArgs);
