@@ -46,7 +46,7 @@ namespace PROG2120_Project
         public double eValue = 0;
         public double eProfit = 0;
 
-        string user;
+        string amount;
 
         //data determining what client input was recieved.
         private string _CompID;
@@ -113,10 +113,10 @@ namespace PROG2120_Project
                     // company whose button is disabled, leaves every total unchanged.
                     if (string.IsNullOrEmpty(e.parameters["name"]) == false && btnA.IsEnabled == true && string.IsNullOrEmpty(e.parameters["investor"]) == false)
                     {
-                        user = e.parameters["name"];
+                        amount = e.parameters["name"];
                         // Convert.ToInt64 throws on non-numeric or out-of-range text, and the
                         // catch below reports it as invalid.
-                        valueA = Convert.ToInt64(user);
+                        valueA = Convert.ToInt64(amount);
 
                         // Zero and negative amounts are dropped without an alert.
                         if (valueA >= 1)
@@ -126,12 +126,12 @@ namespace PROG2120_Project
                             // it sets _TransactionAmount.
                             btnA_Click(null, null);
                             BankAccount(_Investor, valueA);
-                            Transaction(_Investor, user, _CompName);
+                            Transaction(_Investor, amount, _CompName);
                         }
                     }
                     else
                     {
-                        user = "0";
+                        amount = "0";
                     }
                 }
             }
@@ -150,19 +150,19 @@ namespace PROG2120_Project
 
                     if (string.IsNullOrEmpty(e.parameters["name"]) == false && btnB.IsEnabled == true && string.IsNullOrEmpty(e.parameters["investor"]) == false)
                     {
-                        user = e.parameters["name"];
-                        valueB = Convert.ToInt64(user);
+                        amount = e.parameters["name"];
+                        valueB = Convert.ToInt64(amount);
 
                         if (valueB >= 1)
                         {
                             btnB_Click(null, null);
                             BankAccount(_Investor, valueB);
-                            Transaction(_Investor, user, _CompName);
+                            Transaction(_Investor, amount, _CompName);
                         }
                     }
                     else
                     {
-                        user = "0";
+                        amount = "0";
                     }
                 }
             }
@@ -181,19 +181,19 @@ namespace PROG2120_Project
 
                     if (string.IsNullOrEmpty(e.parameters["name"]) == false && btnC.IsEnabled == true && string.IsNullOrEmpty(e.parameters["investor"]) == false)
                     {
-                        user = e.parameters["name"];
-                        valueC = Convert.ToInt64(user);
+                        amount = e.parameters["name"];
+                        valueC = Convert.ToInt64(amount);
 
                         if (valueC >= 1)
                         {
                             btnC_Click(null, null);
                             BankAccount(_Investor, valueC);
-                            Transaction(_Investor, user, _CompName);
+                            Transaction(_Investor, amount, _CompName);
                         }
                     }
                     else
                     {
-                        user = "0";
+                        amount = "0";
                     }
                 }
             }
@@ -212,19 +212,19 @@ namespace PROG2120_Project
 
                     if (string.IsNullOrEmpty(e.parameters["name"]) == false && btnD.IsEnabled == true && string.IsNullOrEmpty(e.parameters["investor"]) == false)
                     {
-                        user = e.parameters["name"];
-                        valueD = Convert.ToInt64(user);
+                        amount = e.parameters["name"];
+                        valueD = Convert.ToInt64(amount);
 
                         if (valueD >= 1)
                         {
                             btnD_Click(null, null);
                             BankAccount(_Investor, valueD);
-                            Transaction(_Investor, user, _CompName);
+                            Transaction(_Investor, amount, _CompName);
                         }
                     }
                     else
                     {
-                        user = "0";
+                        amount = "0";
                     }
                 }
             }
@@ -243,19 +243,19 @@ namespace PROG2120_Project
 
                     if (string.IsNullOrEmpty(e.parameters["name"]) == false && btnE.IsEnabled == true && string.IsNullOrEmpty(e.parameters["investor"]) == false)
                     {
-                        user = e.parameters["name"];
-                        valueE = Convert.ToInt64(user);
+                        amount = e.parameters["name"];
+                        valueE = Convert.ToInt64(amount);
 
                         if (valueE >= 1)
                         {
                             btnE_Click(null, null);
                             BankAccount(_Investor, valueE);
-                            Transaction(_Investor, user, _CompName);
+                            Transaction(_Investor, amount, _CompName);
                         }
                     }
                     else
                     {
-                        user = "0";
+                        amount = "0";
                     }
                 }
             }
@@ -386,7 +386,7 @@ namespace PROG2120_Project
         }
 
         //calculates profits based on the size of the investment.
-        public void profit(string _ID, long _Profit)
+        public void profit(string _ID, long _Total)
         {
             double _BaseProfit = 0;
             double _ActualValue = 0;
@@ -394,22 +394,22 @@ namespace PROG2120_Project
             // A fresh company draw is taken on every call but only used for totals above 100.
             // Totals from 70 to 100 inclusive match neither branch, so profit and value both stay
             // 0.
-            long Company = GetCompanyProfit();
+            long companyProfit = GetCompanyProfit();
             
             //less then $70 company profit is NIL.
-            if(_Profit <70)
+            if(_Total <70)
             {
                 // Example: a total of 50 gives profit 0 and value 50.
                 _BaseProfit = 0;
-                _ActualValue = _BaseProfit + _Profit;
+                _ActualValue = _BaseProfit + _Total;
             }
             //greater then $100 company profit = a radom number of how users can profit.
-            if (_Profit >100)
+            if (_Total >100)
             {
                 // Example: a total of 150 with a company draw of 300 gives profit 450 and value
                 // 600.
-                _BaseProfit = _Profit + Company;
-                _ActualValue = _BaseProfit + _Profit;
+                _BaseProfit = _Total + companyProfit;
+                _ActualValue = _BaseProfit + _Total;
             }
             //sets profits and investment values into the correct text boxes.
             if (_ID == "A")
