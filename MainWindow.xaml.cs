@@ -457,30 +457,26 @@ namespace PROG2120_Project
         //recieves transactions for used printing in list box at the bottom of the page.
         public void Transaction(string _Investor, String _Amount, string _Company)
         {
-            string _invest = _Investor;
-            string _amount = _Amount;
-            string _comp = _Company;
-
             // Parsing comes first, so a non-numeric amount throws before anything is listed. From
             // serverControl that lands in its catch as an invalid-investment alert.
-            long _amt = Convert.ToInt64(_amount);
+            long _amt = Convert.ToInt64(_Amount);
 
-            if (_invest != "")
+            if (_Investor != "")
             {
-                if (_amount != "0")
+                if (_Amount != "0")
                     {
-                        listIn.Items.Add(_invest + "\t\t$" + _Amount+ "\t\t" + _Company);
+                        listIn.Items.Add(_Investor + "\t\t$" + _Amount+ "\t\t" + _Company);
                         listIn.SelectedIndex = listIn.Items.Count - 1;
                         listIn.ScrollIntoView(listIn.SelectedItem);
 
                         // Each call appends another 15 points to the series. Only the reset button
                         // clears them.
                         TheChart();
-                        InvertorsProfit(_invest, _amt, _comp);
+                        InvertorsProfit(_Investor, _amt, _Company);
 
                         // Rows replayed at load are added here too, so the table always holds
                         // every loaded and new transaction that Window_Closing will write.
-                        transactionInfoTable.Rows.Add(new object[] { _invest, _amount, _comp, _TransactionAmount });
+                        transactionInfoTable.Rows.Add(new object[] { _Investor, _Amount, _Company, _TransactionAmount });
                     }                               
             }
         }
@@ -672,9 +668,8 @@ namespace PROG2120_Project
                     _currentValue = Convert.ToInt64(records[_Inverstment]);
 
                     _Value += _currentValue;
-                    string temp2 = Convert.ToString(_Value);
                     records.Remove(_Inverstment);
-                    records.Add(_Inverstment, temp2);
+                    records.Add(_Inverstment, Convert.ToString(_Value));
                 }
                 else
                 {
@@ -721,9 +716,8 @@ namespace PROG2120_Project
                     _currentValue = Convert.ToInt64(records[_Inverstment]);
 
                     _Value += _currentValue;
-                    string temp2 = Convert.ToString(_Value);
                     records.Remove(_Inverstment);
-                    records.Add(_Inverstment, temp2);
+                    records.Add(_Inverstment, Convert.ToString(_Value));
                 }
                 else
                 {
@@ -746,9 +740,8 @@ namespace PROG2120_Project
                     _currentValue = Convert.ToInt64(records[_Inverstment]);
 
                     _Value += _currentValue;
-                    string temp2 = Convert.ToString(_Value);
                     records.Remove(_Inverstment);
-                    records.Add(_Inverstment, temp2);
+                    records.Add(_Inverstment, Convert.ToString(_Value));
                 }
                 else
                 {
@@ -771,9 +764,8 @@ namespace PROG2120_Project
                     _currentValue = Convert.ToInt64(records[_Inverstment]);
 
                     _Value += _currentValue;
-                    string temp2 = Convert.ToString(_Value);
                     records.Remove(_Inverstment);
-                    records.Add(_Inverstment, temp2);
+                    records.Add(_Inverstment, Convert.ToString(_Value));
                 }
                 else
                 {
@@ -936,9 +928,8 @@ namespace PROG2120_Project
 
                 if (_currentValue > 0 && _Value >0)
                 {
-                    string temp2 = Convert.ToString(_Value);
                     banking.Remove(_Inverstment);
-                    banking.Add(_Inverstment, temp2);
+                    banking.Add(_Inverstment, Convert.ToString(_Value));
                 }
                 else if (_currentValue < 1 || _Value  < 1)
                 {
